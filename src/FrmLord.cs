@@ -257,7 +257,7 @@ namespace Pdf2Images
                 {
                     if (Directory.Exists(filePath))
                     {
-                        var pdfs = Directory.GetFiles(filePath, "*.pdf", SearchOption.AllDirectories);
+                        var pdfs = Directory.GetFiles(filePath, "*", SearchOption.AllDirectories).Where(f => Path.GetExtension(f).Equals(".pdf", StringComparison.OrdinalIgnoreCase));
                         foreach (var pdf in pdfs)
                         {
                             AddPdf(pdf);

@@ -158,7 +158,7 @@ namespace Pdf2Images
             this.MinimizeBox = false;
             this.Name = "FrmSetting";
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "参数设置";
             this.Load += new EventHandler(this.FrmSetting_Load);
             ((ISupportInitialize)this.numDpi).EndInit();

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Net;
 using System.Text;
@@ -33,11 +34,15 @@ namespace Pdf2Images.Utils
         }
 
         /// <summary>
-        /// 用默认浏览器打开网页
+        /// 用默认浏览器打开网页；没有可用的浏览器时不打开，调用方照常继续（如强制更新后退出）
         /// </summary>
         public static void OpenWebPage(string url)
         {
-            Process.Start(url);
+            try
+            {
+                Process.Start(url);
+            }
+            catch (Win32Exception) { }
         }
     }
 }

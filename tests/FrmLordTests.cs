@@ -272,7 +272,11 @@ namespace Pdf2Images.Tests
         [Fact]
         public void Convert_WithEmptyList_WarnsAndOpensNoSettings()
         {
-            _onDialog = f => Assert.True(false, "settings opened");
+            _onDialog = f =>
+            {
+                _messages.Add(f.Name);
+                f.Close();
+            };
             Tool("btnConvert").PerformClick();
             Assert.Equal(new[] { "提示|请先添加PDF文档！" }, _messages);
         }
@@ -368,7 +372,7 @@ namespace Pdf2Images.Tests
                         }
                     }
                 }
-                catch (SocketException) { }
+                catch (Exception) { }   // Stop()之后Accept抛出异常（随时机不同，类型不同），服务结束
             });
             server.Start();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);

@@ -214,26 +214,27 @@ namespace Pdf2Images
                 var selected = lvFiles.SelectedIndices.Cast<int>().ToList();
                 foreach (int i in selected)
                 {
-                    Process.Start(_pdfList[i]);
+                    // A file deleted or moved since it was listed is skipped, as in 打开路径.
+                    if (File.Exists(_pdfList[i]))
+                    {
+                        Process.Start(_pdfList[i]);
+                    }
                 }
             };
             menuOpenPath.Click += (ss, ee) => {
                 if (lvFiles.SelectedIndices.Count == 0) return;
                 var selected = lvFiles.SelectedIndices.Cast<int>().ToList();
                 // Keyed by lower-cased folder, so several selected files in one folder open only
-                // one Explorer window, with the first of them highlighted.
+                // one Explorer window, with the first of them that still exists highlighted.
                 Dictionary<string, string> drAbDic = new Dictionary<string, string>();
                 foreach (int i in selected)
                 {
                     string pdfPath = _pdfList[i];
                     string pdfDrn = Path.GetDirectoryName(pdfPath).ToLower();
-                    if (!drAbDic.ContainsKey(pdfDrn))
+                    if (!drAbDic.ContainsKey(pdfDrn) && File.Exists(pdfPath))
                     {
                         drAbDic.Add(pdfDrn, pdfPath);
-                        if(File.Exists(pdfPath))
-                        {
-                            Process.Start("explorer.exe", "/select,\"" + pdfPath + "\"");
-                        }
+                        Process.Start("explorer.exe", "/select,\"" + pdfPath + "\"");
                     }
                 }
             };
@@ -372,12 +373,15 @@ namespace Pdf2Images
             }
 
             // 参数设置
-            var frm = new FrmSetting();
-            // Conversion starts only when the settings dialog is confirmed; cancelling leaves the
-            // list untouched.
-            if (frm.ShowDialog() != DialogResult.OK)
+            // A dialog shown modally is only hidden when it closes, so it is disposed here.
+            using (var frm = new FrmSetting())
             {
-                return;
+                // Conversion starts only when the settings dialog is confirmed; cancelling leaves
+                // the list untouched.
+                if (frm.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
             }
 
             // 工作服务
@@ -477,12 +481,6 @@ namespace Pdf2Images
                         await semaphore.WaitAsync(); // 获取并发信号量
                         try
                         {
-                            // 更新完成计数
-                            Interlocked.Increment(ref completedCount);
-                            // Invoke runs the update on the UI thread and blocks this task until
-                            // it has run.
-                            this.Invoke(refreshProgressAction);
-
                             // 处理
                             if (File.Exists(fn))
                             {
@@ -490,6 +488,12 @@ namespace Pdf2Images
                                 // "Png" gives ".Png".
                                 PdfConvert.Convert(pdfFn, cfg.DPI, cfg.Quality, imageFormat, "." + cfg.Format);
                             }
+
+                            // 更新完成计数
+                            Interlocked.Increment(ref completedCount);
+                            // Invoke runs the update on the UI thread and blocks this task until
+                            // it has run.
+                            this.Invoke(refreshProgressAction);
                         }
                         finally
                         {

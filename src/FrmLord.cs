@@ -28,7 +28,7 @@ namespace Pdf2Images
         private Thread _thread = null;
 
         private IContainer components;
-        private ToolStrip btnAddFiles;
+        private ToolStrip toolStrip1;
         private ToolStripButton btnConvert;
         private StatusStrip statusStrip1;
         private Panel panelMain;
@@ -650,7 +650,7 @@ namespace Pdf2Images
         {
             this.components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmLord));
-            this.btnAddFiles = new ToolStrip();
+            this.toolStrip1 = new ToolStrip();
             this.btnAdd = new ToolStripButton();
             this.btnConvert = new ToolStripButton();
             this.toolStripSeparator1 = new ToolStripSeparator();
@@ -671,26 +671,26 @@ namespace Pdf2Images
             this.menuRemoveItems = new ToolStripMenuItem();
             this.menuOpenFile = new ToolStripMenuItem();
             this.menuOpenPath = new ToolStripMenuItem();
-            this.btnAddFiles.SuspendLayout();
+            this.toolStrip1.SuspendLayout();
             this.statusStrip1.SuspendLayout();
             this.panelMain.SuspendLayout();
             this.contextMenu.SuspendLayout();
             this.SuspendLayout();
             // 
-            // btnAddFiles
+            // toolStrip1
             // 
-            this.btnAddFiles.Items.AddRange(new ToolStripItem[] {
+            this.toolStrip1.Items.AddRange(new ToolStripItem[] {
                 this.btnAdd,
                 this.btnConvert,
                 this.toolStripSeparator1,
                 this.progressBar,
                 this.btnClearAll,
                 this.btnRemoveItems});
-            this.btnAddFiles.Location = new Point(0, 0);
-            this.btnAddFiles.Name = "btnAddFiles";
-            this.btnAddFiles.Size = new Size(1132, 38);
-            this.btnAddFiles.TabIndex = 0;
-            this.btnAddFiles.Text = "toolStrip1";
+            this.toolStrip1.Location = new Point(0, 0);
+            this.toolStrip1.Name = "toolStrip1";
+            this.toolStrip1.Size = new Size(1132, 38);
+            this.toolStrip1.TabIndex = 0;
+            this.toolStrip1.Text = "toolStrip1";
             // 
             // btnAdd
             // 
@@ -848,7 +848,7 @@ namespace Pdf2Images
             this.ClientSize = new Size(1132, 704);
             this.Controls.Add(this.panelMain);
             this.Controls.Add(this.statusStrip1);
-            this.Controls.Add(this.btnAddFiles);
+            this.Controls.Add(this.toolStrip1);
             this.Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.Icon = (Icon)resources.GetObject("$this.Icon");
@@ -857,8 +857,8 @@ namespace Pdf2Images
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "PDF转图片 JEPG JPG PNG GIF BMP v2.0";
             this.Load += new EventHandler(this.FrmMain_Load);
-            this.btnAddFiles.ResumeLayout(false);
-            this.btnAddFiles.PerformLayout();
+            this.toolStrip1.ResumeLayout(false);
+            this.toolStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.panelMain.ResumeLayout(false);

@@ -55,7 +55,7 @@ namespace Pdf2Images.Tests
 
         private ToolStripItem Tool(string name)
         {
-            return ((ToolStrip)Find("btnAddFiles")).Items[name];
+            return ((ToolStrip)Find("toolStrip1")).Items[name];
         }
 
         // 打开右键菜单（触发Opening）后取菜单项
@@ -174,7 +174,7 @@ namespace Pdf2Images.Tests
         public void Start_ShowsToolbarFileListAndStatusBar()
         {
             Assert.Equal(new[] { "添加PDF文档", "开始PDF转图片", "清空全部", "移除选中项" },
-                ((ToolStrip)Find("btnAddFiles")).Items.OfType<ToolStripButton>().Select(i => i.Text));
+                ((ToolStrip)Find("toolStrip1")).Items.OfType<ToolStripButton>().Select(i => i.Text));
             Assert.IsType<ToolStripProgressBar>(Tool("progressBar"));
             Assert.True(_lv.VirtualMode);
             Assert.Equal("文档名称", _lv.Columns.Cast<ColumnHeader>().Single().Text);

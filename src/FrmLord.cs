@@ -181,7 +181,7 @@ namespace Pdf2Images
         }
 
         //3 窗口加载
-        private void FrmMain_Load(object sender, EventArgs e)
+        private void FrmLord_Load(object sender, EventArgs e)
         {
             lvFiles.AllowDrop = true;
 
@@ -856,7 +856,7 @@ namespace Pdf2Images
             this.Name = "FrmLord";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "PDF转图片 JEPG JPG PNG GIF BMP v2.0";
-            this.Load += new EventHandler(this.FrmMain_Load);
+            this.Load += new EventHandler(this.FrmLord_Load);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);

@@ -226,14 +226,14 @@ namespace Pdf2Images
                 var selected = lvFiles.SelectedIndices.Cast<int>().ToList();
                 // Keyed by lower-cased folder, so several selected files in one folder open only
                 // one Explorer window, with the first of them that still exists highlighted.
-                Dictionary<string, string> drAbDic = new Dictionary<string, string>();
+                Dictionary<string, string> openedFolders = new Dictionary<string, string>();
                 foreach (int i in selected)
                 {
                     string pdfPath = _pdfList[i];
-                    string pdfDrn = Path.GetDirectoryName(pdfPath).ToLower();
-                    if (!drAbDic.ContainsKey(pdfDrn) && File.Exists(pdfPath))
+                    string pdfFolder = Path.GetDirectoryName(pdfPath).ToLower();
+                    if (!openedFolders.ContainsKey(pdfFolder) && File.Exists(pdfPath))
                     {
-                        drAbDic.Add(pdfDrn, pdfPath);
+                        openedFolders.Add(pdfFolder, pdfPath);
                         Process.Start("explorer.exe", "/select,\"" + pdfPath + "\"");
                     }
                 }

@@ -473,20 +473,19 @@ namespace Pdf2Images
 
                 // 处理文档列表
                 List<Task> tasks = new List<Task>();
-                foreach (var fn in _pdfList)
+                foreach (var pdfPath in _pdfList)
                 {
-                    string pdfFn = fn;
                     Task task = Task.Run(async () =>
                     {
                         await semaphore.WaitAsync(); // 获取并发信号量
                         try
                         {
                             // 处理
-                            if (File.Exists(fn))
+                            if (File.Exists(pdfPath))
                             {
                                 // The extension is built from the configured name as it stands, so
                                 // "Png" gives ".Png".
-                                PdfConvert.Convert(pdfFn, cfg.DPI, cfg.Quality, imageFormat, "." + cfg.Format);
+                                PdfConvert.Convert(pdfPath, cfg.DPI, cfg.Quality, imageFormat, "." + cfg.Format);
                             }
 
                             // 更新完成计数
